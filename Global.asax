@@ -1,0 +1,1 @@
+<%@ Application Inherits="framework.web.caja.MvcApplication" %>

@@ -19,16 +19,17 @@ namespace domain.theme
         {
             var route = HttpContext.Current.Request.RequestContext.RouteData;
             string action = route.GetRequiredString("action").ToLowerInvariant();
+            string page = Fill("~/Views/" + route.GetRequiredString("controller") + "/" + (view ?? action) + ".html", viewData, null);
+            if (layoutTemplate == null)
+            {
+                return page;
+            }
             var parts = new Dictionary<string, string>
             {
-                { "View", Fill("~/Views/" + route.GetRequiredString("controller") + "/" + (view ?? action) + ".html", viewData, null) },
+                { "View", page },
                 { "Css", Tags(viewData, "DepFilesCss", action, "<link rel=\"stylesheet\" href=\"{0}\">\n") },
                 { "Js", Tags(viewData, "DepFilesJs", action, "<script src=\"{0}\"></script>\n") },
             };
-            if (layoutTemplate == null)
-            {
-                return parts["View"];
-            }
             return Fill("~/Themes/" + themelayout + "/" + layoutTemplate + ".html", viewData, parts);
         }
 

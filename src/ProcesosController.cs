@@ -55,6 +55,9 @@ namespace framework.web.caja.Controllers
         {
             ViewBag.Title = "Nuevo movimiento ingreso";
             ViewBag.COD_TIPO = 'I';
+            // The route's own action name hides a query string's action from the parameter, so the
+            // value is read from the posted form, then the query string.
+            action = Request.Form["action"] ?? Request.QueryString["action"] ?? "";
             ViewBag.EDITAR = action;
             // A null id means a new record, so Condition is left unset. Any id, even an empty one,
             // switches the title to edit mode.
@@ -79,6 +82,7 @@ namespace framework.web.caja.Controllers
         {
             ViewBag.Title = "Nuevo movimiento egreso";
             ViewBag.COD_TIPO = 'E';
+            action = Request.Form["action"] ?? Request.QueryString["action"] ?? "";
             ViewBag.EDITAR = action;
             if (id != null)
             {

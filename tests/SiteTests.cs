@@ -100,7 +100,7 @@ namespace framework.web.caja.Tests
             var browser = SignedIn("02");
             string page = Page(browser, "/Procesos/NuevoMovimientoIngreso");
             Assert.Contains("<h1>Nuevo movimiento ingreso</h1>", page);
-            Assert.Contains("data-cod-tipo=\"I\"", page);
+            Assert.Contains("data-cod-tipo=\"I\" data-editar=\"\"", page);
             Assert.Contains("data-condition=\"\"", page);
             page = Page(browser, "/Procesos/NuevoMovimientoEgreso/O'B");
             Assert.Contains("<h1>Editar movimiento egreso</h1>", page);
@@ -108,6 +108,7 @@ namespace framework.web.caja.Tests
             page = Page(browser, "/Procesos/NuevoMovimientoIngreso/7", new FormUrlEncodedContent(new Dictionary<string, string> { { "action", "editar" } }));
             Assert.StartsWith("<div id=\"nuevomovimiento\" data-cod-tipo=\"I\" data-editar=\"editar\"", page);
             Assert.DoesNotContain("<nav>", page);
+            Assert.StartsWith("<div id=\"nuevomovimiento\" data-cod-tipo=\"E\" data-editar=\"editar\"", Page(browser, "/Procesos/NuevoMovimientoEgreso/7?action=editar"));
         }
 
         [Fact]

@@ -47,65 +47,51 @@ namespace framework.web.caja.Controllers
 
             // Returns the themed layout as a string built from ViewData, which carries the title
             // and dependency files set above, so ViewBag must be populated before this call.
-            var NuevaPlantilla = domain.theme.Theme.GetViewLayoutTemplate(ViewData);
-
             // Content sends the string as-is rather than resolving a Razor view, so no .cshtml
             // exists for these actions.
-            return Content(NuevaPlantilla);
+            return Content(domain.theme.Theme.GetViewLayoutTemplate(ViewData));
         }
 
         public ActionResult Reportes()
         {
             ViewBag.Title = "Reportes";
 
-            var NuevaPlantilla = domain.theme.Theme.GetViewLayoutTemplate(ViewData);
-
-            return Content(NuevaPlantilla);
+            return Content(domain.theme.Theme.GetViewLayoutTemplate(ViewData));
         }
 
         public ActionResult ReporteEstadoCuenta()
         {
             ViewBag.Title = "Reporte estado de cuenta";
 
-            var NuevaPlantilla = domain.theme.Theme.GetViewLayoutTemplate(ViewData);
-
-            return Content(NuevaPlantilla);
+            return Content(domain.theme.Theme.GetViewLayoutTemplate(ViewData));
         }
 
         public ActionResult ReporteMovCuentaBancaria()
         {
             ViewBag.Title = "Reporte movimientos de cuenta bancaria";
 
-            var NuevaPlantilla = domain.theme.Theme.GetViewLayoutTemplate(ViewData);
-
-            return Content(NuevaPlantilla);
+            return Content(domain.theme.Theme.GetViewLayoutTemplate(ViewData));
         }
 
         public ActionResult ReporteDocumentoCancelado()
         {
             ViewBag.Title = "Reporte documentos cancelados";
 
-            var NuevaPlantilla = domain.theme.Theme.GetViewLayoutTemplate(ViewData);
-
-            return Content(NuevaPlantilla);
+            return Content(domain.theme.Theme.GetViewLayoutTemplate(ViewData));
         }
 
         public ActionResult ReporteDetalleCobranza()
         {
             ViewBag.Title = "Reporte detalle de cobranza";
 
-            var NuevaPlantilla = domain.theme.Theme.GetViewLayoutTemplate(ViewData);
-
-            return Content(NuevaPlantilla);
+            return Content(domain.theme.Theme.GetViewLayoutTemplate(ViewData));
         }
 
         public ActionResult ReporteLetras()
         {
             ViewBag.Title = "Reporte de letras";
 
-            var NuevaPlantilla = domain.theme.Theme.GetViewLayoutTemplate(ViewData);
-
-            return Content(NuevaPlantilla);
+            return Content(domain.theme.Theme.GetViewLayoutTemplate(ViewData));
         }
     }
 }
